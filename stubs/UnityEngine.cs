@@ -108,7 +108,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D> (); } }
-		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Camera camera { get { return GetComponent<Camera> (); } }
 
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
@@ -326,7 +325,6 @@ namespace UnityEngine
 		Dictionary<string, bool> bools = new Dictionary<string, bool> ();
 
 		public void SetBool (string name, bool value) { bools [name] = value; }
-		public bool GetBool (string name) { return bools.TryGetValue (name, out var value) && value; }
 	}
 
 	public static class Screen
