@@ -150,7 +150,6 @@ public class Scene
 	{
 		var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		int frames = words.Length > 1 ? (int) Math.Round (float.Parse (words [1], CultureInfo.InvariantCulture) / frame) : 0;
-		var body = player.GetComponent<Rigidbody2D> ();
 		switch (words [0]) {
 		case "play":
 			GameManger._instance_Gamemanger.PlayButton ();
@@ -187,7 +186,7 @@ public class Scene
 			float x = player.transform.position.x;
 			var tile = Bg_platform_management._instance_Bg_platform_management.platformList.FirstOrDefault (t => t.activeSelf && Math.Abs (t.transform.position.x - x) <= t.renderer.bounds.size.x / 2);
 			if (tile != null) {
-				body.velocity = Vector2.zero;
+				player.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 				player.SendMessage ("OnCollisionEnter2D", new Collision2D { gameObject = tile });
 			}
 			break;
