@@ -59,11 +59,13 @@ public class PlayerController : MonoBehaviour
 				playerAnimator.SetBool ("toIdle", false);
 			
 			
-				// Hold time and localScore restart on every press, so localScore only counts coins
-				// from the coming jump.
+				// Hold time restarts on every press. localScore restarts on a press on the ground and
+				// once a landing has scored it, so a tap in the air keeps the coins of this jump.
 				_timeHeld = 0;
 				GetComponent<Rigidbody2D> ().drag = 0.12f;
-				localScore = 0;
+				if (!isJumping) {
+					localScore = 0;
+				}
 
 				SfxManager._instance_SfxManager.PlayAudio (SfxManager._instance_SfxManager.sitting);
 			}
@@ -152,6 +154,7 @@ public class PlayerController : MonoBehaviour
 				GameManger._instance_Gamemanger.score = GameManger._instance_Gamemanger.score + (localScore * 2);
 				GameManger._instance_Gamemanger.scoreText.text = string.Empty + GameManger._instance_Gamemanger.score;
 			}
+			localScore = 0;
 		}
 		
 	}

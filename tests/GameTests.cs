@@ -61,6 +61,8 @@ public class GameTests
 		Run ("hold 1", "coin", "coin", "coin", "land");
 		Assert.Equal (7, Manager.score);
 		Assert.Equal ("7", Manager.scoreText.text);
+		Run ("hold 1", "coin", "coin", "hold 0.2", "coin", "land");
+		Assert.Equal (13, Manager.score);
 	}
 
 	[Fact]
