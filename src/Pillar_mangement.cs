@@ -89,7 +89,7 @@ public class Pillar_mangement : MonoBehaviour
 	GameObject PopPillar_Queue ()
 	{
 		var dequeObj = pillarQueue.Dequeue ();
-		dequeObj.gameObject.SetActive (true);
+		dequeObj.SetActive (true);
 		return dequeObj;
 		
 	}
@@ -101,7 +101,7 @@ public class Pillar_mangement : MonoBehaviour
 		// lets a recycled pillar give a coin and be landed on again.
 		coin_obj.GetComponent<BoxCollider2D> ().enabled = true;
 		var pillar_obj = g.transform.FindChild ("Cube_playstanding").gameObject;
-		pillar_obj.gameObject.GetComponent<PolygonCollider2D> ().enabled = true;
+		pillar_obj.GetComponent<PolygonCollider2D> ().enabled = true;
 		pillarQueue.Enqueue (g);
 		g.SetActive (false);
 

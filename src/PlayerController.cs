@@ -33,7 +33,7 @@ public class PlayerController : MonoBehaviour
 	{
 		
 		// Captured once so Reset_PlayerPosition can return here on retry.
-		initPlayerPosition = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+		initPlayerPosition = transform.position;
 	}
 
 	// Use this for initialization
@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour
 		
 		// GetInt gives 0 for a missing key, so the first positive score is saved. The stored best
 		// is posted, not this run's score.
-		if ((PlayerPrefs.GetInt ("high_scoreKey") < GameManger._instance_Gamemanger.score)) {
+		if (PlayerPrefs.GetInt ("high_scoreKey") < GameManger._instance_Gamemanger.score) {
 			PlayerPrefs.SetInt ("high_scoreKey", GameManger._instance_Gamemanger.score);      
 			
 		} 

@@ -28,7 +28,7 @@ public class Sky_mangement : MonoBehaviour
 	void Awake ()
 	{
 		// Runs before the singleton check, so startPosition must be assigned even on a duplicate.
-		initialPos = new Vector3(startPosition.position.x,startPosition.position.y,startPosition.position.z);
+		initialPos = startPosition.position;
 		if ((_instance_sky_management != null) && (_instance_sky_management != this))
 			{
 				Destroy(this);	
@@ -95,7 +95,7 @@ public class Sky_mangement : MonoBehaviour
 	 GameObject PopSky_Queue ()
 	{
 		var dequeObj = skyQueue.Dequeue ();
-		dequeObj.gameObject.SetActive (true);
+		dequeObj.SetActive (true);
 		
 		return dequeObj;
 		

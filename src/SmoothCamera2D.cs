@@ -13,7 +13,7 @@ public class SmoothCamera2D : MonoBehaviour {
 	
 	void Start () {
 		// Saved in Start so Reset_CameraPos can return here.
-		myinitialPos = new Vector3 (transform.position.x,transform.position.y, transform.position.z);
+		myinitialPos = transform.position;
 	}
 	
 	// Update is called once per frame

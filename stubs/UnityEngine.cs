@@ -78,7 +78,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform) components [0]; } }
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 
 		public void SetActive (bool value) { activeSelf = value; }
