@@ -44,7 +44,7 @@ public class GameManger : MonoBehaviour {
 		mainCamera.GetComponent<SmoothCamera2D> ().Reset_CameraPos ();
 
 		score = 0;
-		scoreText.text = string.Empty + score;
+		scoreText.text = score.ToString ();
 		hudScreenPanel.SetActive (true);
 		gameoverScreenPanel.SetActive (false);
 		isGameStart = true;

@@ -149,10 +149,10 @@ public class PlayerController : MonoBehaviour
 			// One coin adds 1. Two or more are doubled, so 3 coins add 6.
 			if (localScore < 2) {
 				GameManger._instance_Gamemanger.score = GameManger._instance_Gamemanger.score + localScore;
-				GameManger._instance_Gamemanger.scoreText.text = string.Empty + GameManger._instance_Gamemanger.score;
+				GameManger._instance_Gamemanger.scoreText.text = GameManger._instance_Gamemanger.score.ToString ();
 			} else {
 				GameManger._instance_Gamemanger.score = GameManger._instance_Gamemanger.score + (localScore * 2);
-				GameManger._instance_Gamemanger.scoreText.text = string.Empty + GameManger._instance_Gamemanger.score;
+				GameManger._instance_Gamemanger.scoreText.text = GameManger._instance_Gamemanger.score.ToString ();
 			}
 			localScore = 0;
 		}
