@@ -86,9 +86,9 @@ public class Sky_mangement : MonoBehaviour
 	 {
 	 	// Skipped on an empty queue, so a tile is placed only after one was pushed back.
 	 	if (skyQueue.Count > 0) {
-			var deskyObj = PopSky_Queue ();
-			deskyObj.transform.localPosition = new Vector3 (lastX_skyPos + sky_width,skyPrefab.transform.localPosition.y,skyPrefab.transform.localPosition.z);	
-			lastX_skyPos = deskyObj.transform.localPosition.x;
+			var skyObj = PopSky_Queue ();
+			skyObj.transform.localPosition = new Vector3 (lastX_skyPos + sky_width,skyPrefab.transform.localPosition.y,skyPrefab.transform.localPosition.z);	
+			lastX_skyPos = skyObj.transform.localPosition.x;
 			
 		} 
 	 }
